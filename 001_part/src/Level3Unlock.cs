@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// Saves unlock progress when the car crosses this trigger; the key SavedLevel3 gets the value 3.
+/// </summary>
+public class Level3Unlock : MonoBehaviour {
+
+    // Use this for initialization  
+    public Level3Unlock() { }
+    void OnTriggerEnter(Collider box)
+    {
+        if (box.gameObject.name == "L200-FBX")
+        {
+            // Not followed by PlayerPrefs.Save, so the value is written only when Unity next saves
+            // preferences.
+            PlayerPrefs.SetInt("SavedLevel3", 3);
+        }
+    }
+	void Start ()
+    {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
