@@ -431,6 +431,7 @@ public class GameGUI : MonoBehaviour {
 		switch(state){
 			case GameStates.RUNNING :
 				GameState = state;
+				StartAnimation = true;
 			break;
 			case GameStates.PAUSED :
 				Time.timeScale = 0;
