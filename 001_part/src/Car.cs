@@ -257,6 +257,7 @@ public class Car : MonoBehaviour
         if(Input.GetKeyDown(KeyCode.Space))
         {
             Pause = true;
+            Time.timeScale = 0;
         }
         
         if(Input.GetKeyDown(KeyCode.A))

@@ -31,11 +31,12 @@ namespace UnityEngine
         // Starts the game afresh at a level, by index or by name.
         public static void Load(string level)
         {
-            objects.Clear(); routines.Clear(); timers.Clear();
+            foreach (GameObject o in objects.ToList()) Destroy(o);
+            routines.Clear(); timers.Clear();
             clock = 0; Time.time = 0; Time.timeScale = 1;
             Quit = false; pending = null;
             AudioListener.pause = false; AudioListener.volume = 1;
-            Input.Clear(); GUI.SetClick(null);
+            Input.Clear(); Input.SetAxis(0); Input.SetAcceleration(Vector3.zero); GUI.SetClick(null);
             Build(level);
         }
 
