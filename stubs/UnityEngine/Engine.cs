@@ -116,7 +116,7 @@ namespace UnityEngine
         }
 
         // Calls a message by name, public or not, as Unity does; an exception is logged and the game goes on.
-        public static object Call(MonoBehaviour b, string message, params object[] args)
+        internal static object Call(MonoBehaviour b, string message, params object[] args)
         {
             MethodInfo m = null;
             for (Type t = b.GetType(); m == null && t != typeof(MonoBehaviour); t = t.BaseType)

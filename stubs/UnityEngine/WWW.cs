@@ -34,7 +34,7 @@ namespace UnityEngine
                     if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
                 }
             }
-            catch (Exception e) { error = (e.GetBaseException()).Message; }
+            catch (Exception e) { error = e.GetBaseException().Message; }
         }
     }
 
