@@ -212,7 +212,7 @@ public class Part1Tests : Game
         Assert.False(Menu.help_window);
         Frames(1);
         Click("play");
-        Assert.Equal("CarRacing", Application.loadedLevelName);
+        Assert.Equal(3, Application.loadedLevel);
     }
 
     [Fact]

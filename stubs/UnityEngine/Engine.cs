@@ -49,7 +49,6 @@ namespace UnityEngine
             try { Levels[index].Value(); }
             finally { building = false; }
             Application.loadedLevel = index;
-            Application.loadedLevelName = Levels[index].Key;
             Enable(objects.ToList().SelectMany(o => o.components), false);
         }
 

@@ -51,7 +51,6 @@ namespace UnityEngine
     public static class Application
     {
         public static int loadedLevel;
-        public static string loadedLevelName;
         public static void LoadLevel(int index) { Engine.pending = index.ToString(); }
         public static void LoadLevel(string name) { Engine.pending = name; }
         public static void Quit() { Debug.Log("Application.Quit"); Engine.Quit = true; }
