@@ -38,9 +38,10 @@ public class Part1Tests : Game
         Car car = Script<Car>("L200-FBX");
         Frames(1);
         Touch(1220, 60, "Stationary");
+        Touch(1220, 60, "Stationary");
         Assert.Equal(0, car.RL_Wheel.brakeTorque);
-        Assert.Equal(50 * Engine.FrameTime * 50, car.RR_Wheel.motorTorque, 3);
-        Assert.True(Logged("L200-FBX plays car"));
+        Assert.Equal(50, car.RR_Wheel.motorTorque);
+        Assert.Single(Engine.Log, "L200-FBX plays car");
 
         Touch(1220, 60, "Ended");
         Assert.Equal(50, car.FL_Wheel.brakeTorque);
@@ -67,14 +68,20 @@ public class Part1Tests : Game
         Assert.Equal(10, car.FL_Wheel.steerAngle, 3);
         Assert.Equal(10, car.wheels[0].localEulerAngles.y, 2);
 
-        Options.tilt = true;
+        Start("CarRacing", () => Options.tilt = true);
+        car = Script<Car>("L200-FBX");
         Run("tilt 0.5");
         Frames(1);
         Assert.Equal(20, car.FR_Wheel.steerAngle, 3);
+        Touch(70, 78, "Stationary");   // where the hidden left steer button sits
+        Assert.Equal(20, car.FL_Wheel.steerAngle, 3);
 
         Run("key UpArrow");
-        Assert.Equal(50 * Engine.FrameTime * 50, car.FL_Wheel.motorTorque, 3);
+        Assert.Equal(50, car.FL_Wheel.motorTorque);
         Assert.Equal(car.FL_Wheel.motorTorque, car.RR_Wheel.motorTorque);
+        Frames(1);
+        Assert.Equal(0, car.FR_Wheel.motorTorque);
+        Assert.Equal(0, car.RL_Wheel.motorTorque);
 
         Run("key A");
         Assert.True(Logged("L200-FBX plays car in a loop"));
@@ -96,7 +103,7 @@ public class Part1Tests : Game
 
         car.RL_Wheel.rpm = 1000;   // about 151 km/h
         Touch(1220, 60, "Stationary");
-        Assert.Equal(150, car.RL_Wheel.motorTorque);
+        Assert.Equal(0, car.RL_Wheel.motorTorque);
 
         car.RL_Wheel.rpm = -400;   // about -60 km/h
         Touch(1220, 60, "Ended");

@@ -230,7 +230,7 @@ public class Part2Tests : Game
         Frames(2);
         Assert.Equal(1000 / 4.31f * 0.3f * 0.3f * 0.3f, car.FrontRightWheel.motorTorque, 2);
 
-        Touch(600, 400, "Stationary");
+        Touch(600, 400, "Began");
         Assert.Equal(-60, car.FrontLeftWheel.motorTorque, 3);
         Assert.True(car.spotLight1.activeInHierarchy);
         Assert.True(Logged("GrayCarry plays brake once"));
@@ -241,6 +241,18 @@ public class Part2Tests : Game
         Frames(1);
         float roll = car.transform.localEulerAngles.z;
         Assert.True(Math.Min(roll, 360 - roll) < 0.001f);
+
+        car.transform.rotation = Quaternion.Euler(0, 10, 0);
+        Frames(1);
+        Assert.Equal(10, car.transform.rotation.eulerAngles.y, 2);
+        car.transform.rotation = Quaternion.Euler(0, -40, 0);
+        Frames(1);
+        Assert.Equal(325, car.transform.rotation.eulerAngles.y, 2);
+
+        Start("Highway", () => GameControl.PlayerCar = "RoadStream");
+        Frames(1);
+        Assert.False(Find("GrayCarry"));
+        Assert.Equal(300, GameControl.GetInstance().TopSpeed);
     }
 
     [Fact]
@@ -365,6 +377,7 @@ public class Part2Tests : Game
         Assert.False(Find("TrafficManager"));
         Frames(178);
         Assert.True(Find("GrayCarry"));
+        Assert.False(Find("TrafficManager"));
         Frames(3);
         Assert.False(Find("GrayCarry"));
     }
@@ -404,5 +417,17 @@ public class Part2Tests : Game
         Assert.Equal(manager.Player.position.z + 1000, car.position.z, 0);
         Assert.Contains(car.name, new[] { "Hummer(Clone)", "Sedan(Clone)", "Truck(Clone)" });
         Assert.True(manager.defficultyLevel > 1);
+
+        // Each interval is drawn once, from 2 to 14 seconds: 40 seconds hold about five spawns.
+        Start("Highway");
+        manager = Script<TrafficManager>("TrafficManager");
+        int spawns = 0;
+        for (int i = 0; i < 2400; i++)
+        {
+            float last = Field<float>(manager, "LastNotedTime");
+            Frames(1);
+            if (Field<float>(manager, "LastNotedTime") != last) spawns++;
+        }
+        Assert.InRange(spawns, 2, 10);
     }
 }

@@ -59,7 +59,7 @@ public class Car : MonoBehaviour
         float longAxisDistToCenter = Mathf.Abs(offset.x * transform.localScale.x);
 
         // With tilt on the steer buttons are hidden; hidden GUITextures still answer HitTest, so
-        // steer touches below can still hit them.
+        // the steer touches below check that they are shown.
         if(Options.tilt)
         {
             Left_Steer.enabled = false;
@@ -113,10 +113,10 @@ public class Car : MonoBehaviour
         wheels[2].Rotate(RL_Wheel.rpm / 60 * 360 * Time.deltaTime, 0, 0);
         wheels[3].Rotate(RR_Wheel.rpm / 60 * 360 * Time.deltaTime, 0, 0);
 
-        // Front wheel meshes are re-aimed every frame to the steer angle, which overwrites the
-        // spin rotation about X applied just above.
-        wheels[0].localEulerAngles = new Vector3(0, MaxSteerAngle - wheels[0].localEulerAngles.z, 0);
-        wheels[1].localEulerAngles = new Vector3(0, MaxSteerAngle - wheels[1].localEulerAngles.z, 0);
+        // Front wheel meshes are re-aimed every frame to the steer angle, keeping the spin
+        // rotation about X applied just above.
+        wheels[0].localEulerAngles = new Vector3(wheels[0].localEulerAngles.x, MaxSteerAngle - wheels[0].localEulerAngles.z, wheels[0].localEulerAngles.z);
+        wheels[1].localEulerAngles = new Vector3(wheels[1].localEulerAngles.x, MaxSteerAngle - wheels[1].localEulerAngles.z, wheels[1].localEulerAngles.z);
 
         // Each button reacts only to Stationary and Ended touches, so a moving finger neither
         // accelerates nor releases.
@@ -131,23 +131,26 @@ public class Car : MonoBehaviour
 
                 motorInput = 1;
 
-                // Time.deltaTime times 50 equals 1 at 50 fps, so torque is 50 then and falls as
-                // the frame rate rises.
-                power = enginePower * Time.deltaTime * 50 * motorInput;
+                // Torque is a force, so it does not depend on the frame rate.
+                power = enginePower * motorInput;
 
                 RL_Wheel.motorTorque = power;
                 RR_Wheel.motorTorque = power;
 
 
-                audio.clip = carSound;
-                audio.Play();
+                // The engine clip starts once and is not restarted while the button is held.
+                if (audio.clip != carSound || !audio.isPlaying)
+                {
+                    audio.clip = carSound;
+                    audio.Play();
+                }
 
-                // At 150 km/h or more the rear torque is set to a fixed 150.
+                // At 150 km/h or more the rear wheels get no more drive.
                 if (CurrentSpeed >= 150)
                 {
                     CurrentSpeed = 150;
-                    RL_Wheel.motorTorque = 150;
-                    RR_Wheel.motorTorque = 150;
+                    RL_Wheel.motorTorque = 0;
+                    RR_Wheel.motorTorque = 0;
                 }
             }
             else if (touch.phase == TouchPhase.Ended && Racebtn.HitTest(touch.position))
@@ -209,25 +212,25 @@ public class Car : MonoBehaviour
 
 
             // Button steering writes after the angle set above, so it wins for this frame while
-            // the button is held.
-            if (touch.phase == TouchPhase.Stationary && Left_Steer.HitTest(touch.position))
+            // the shown button is held.
+            if (touch.phase == TouchPhase.Stationary && Left_Steer.enabled && Left_Steer.HitTest(touch.position))
             {
                 FL_Wheel.steerAngle = -30;
                 FR_Wheel.steerAngle = -30;
             }
-            else if (touch.phase == TouchPhase.Ended && Left_Steer.HitTest(touch.position))
+            else if (touch.phase == TouchPhase.Ended && Left_Steer.enabled && Left_Steer.HitTest(touch.position))
             {
                 FL_Wheel.steerAngle = 0;
                 FR_Wheel.steerAngle = 0;
             }
 
 
-            if (touch.phase == TouchPhase.Stationary && Right_Steer.HitTest(touch.position))
+            if (touch.phase == TouchPhase.Stationary && Right_Steer.enabled && Right_Steer.HitTest(touch.position))
             {
                 FL_Wheel.steerAngle = 30;
                 FR_Wheel.steerAngle = 30;
             }
-            else if (touch.phase == TouchPhase.Ended && Right_Steer.HitTest(touch.position))
+            else if (touch.phase == TouchPhase.Ended && Right_Steer.enabled && Right_Steer.HitTest(touch.position))
             {
                 FL_Wheel.steerAngle = 0;
                 FR_Wheel.steerAngle = 0;
@@ -247,11 +250,18 @@ public class Car : MonoBehaviour
         if(Input.GetKeyDown(KeyCode.UpArrow))
         {
             // Up arrow drives all four wheels, unlike touch which drives only the rear pair.
-            power = enginePower * Time.deltaTime * 50 * 1;
+            power = enginePower * 1;
             RL_Wheel.motorTorque = power;
             RR_Wheel.motorTorque = power;
             FL_Wheel.motorTorque = power;
             FR_Wheel.motorTorque = power;
+        }
+        else if(Input.GetKeyUp(KeyCode.UpArrow))
+        {
+            RL_Wheel.motorTorque = 0;
+            RR_Wheel.motorTorque = 0;
+            FL_Wheel.motorTorque = 0;
+            FR_Wheel.motorTorque = 0;
         }
 
         if(Input.GetKeyDown(KeyCode.Space))

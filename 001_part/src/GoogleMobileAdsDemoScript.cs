@@ -49,13 +49,19 @@ private BannerView bannerView;
         // Load the banner with the request.
         bannerView.LoadAd(request);
     }
+    private void OnDestroy()
+    {
+        bannerView.Destroy();
+    }
+
     private void ShowBanner()
     {
         bannerView.Show();
     }
     
     /// <summary>
-    /// Never called in the shown code; the banner stays shown for the life of this object.
+    /// Never called in the shown code; the banner stays shown for the life of this object, which
+    /// destroys it.
     /// </summary>
     private void HideBanner()
     {

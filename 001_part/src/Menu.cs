@@ -12,11 +12,11 @@ public class Menu : MonoBehaviour
     public static bool help_window = false;
     public static bool isQuit;
     /// <summary>
-    /// Read once when the component is created, so a resolution or orientation change after that
-    /// leaves the layout sized for the old screen.
+    /// Read once in Start, so a resolution or orientation change after that leaves the layout sized
+    /// for the old screen.
     /// </summary>
-    float SW = Screen.width,//to set the menu to be Scaled according t otthe screen's resolution
-          SH = Screen.height;
+    float SW,//to set the menu to be Scaled according t otthe screen's resolution
+          SH;
 
     public Texture texQuit;//textures are created in different sizes for different resolution so as to produce a crystal clear view.
     public Texture titleTxt;
@@ -24,6 +24,8 @@ public class Menu : MonoBehaviour
 
 	void Start () 
     {
+        SW = Screen.width;
+        SH = Screen.height;
         AdsManager.ShowBanner();//Banner ad being called
         AdsManager.ShowAdmobInterstitial();//video ad being called
         help_window = false;
@@ -123,9 +125,10 @@ public class Menu : MonoBehaviour
             }
         }
 
-        // Drawn in every state, and only when it is not clicked does the help or quit overlay run
-        // below, so a click on it skips the overlay for that GUI event.
-        if (GUI.Button(new Rect(SW * 0.2f, SH * 0.305f, SW * 0.2f, SH * 0.350f), "", mySkin.customStyles[0]))
+        // Drawn in every state but the quit dialog, whose Yes button it would cover, and only when
+        // it is not clicked does the help or quit overlay run below, so a click on it skips the
+        // overlay for that GUI event.
+        if (!isQuit && GUI.Button(new Rect(SW * 0.2f, SH * 0.305f, SW * 0.2f, SH * 0.350f), "", mySkin.customStyles[0]))
         {
             //this hidden button is being used so the the Car land be rotated in a specific way ,anyways it empty
         }

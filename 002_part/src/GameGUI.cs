@@ -135,7 +135,7 @@ public class GameGUI : MonoBehaviour {
 		NameTfStyle.normal.background = Resources.Load("TextBg") as Texture2D;
 		
 		GOMenuBtnStyle.normal.background = Resources.Load("traffice/menu") as Texture2D;
-		GOMenuBtnStyle.hover.background = GOMenuBtnStyle.active.background = Resources.Load("traffice/menu-hove") as Texture2D;
+		GOMenuBtnStyle.hover.background = GOMenuBtnStyle.active.background = Resources.Load("traffice/menu-hover") as Texture2D;
 		
 		GORestartBtnStyle.normal.background = Resources.Load("traffice/restart") as Texture2D;
 		GORestartBtnStyle.hover.background = GORestartBtnStyle.active.background = Resources.Load("traffice/restart-hover") as Texture2D;
@@ -659,8 +659,9 @@ public class GameGUI : MonoBehaviour {
 			xml.LoadXml(www.text);
 			
 			// Reads the first player and score elements only, matching limit 1; an empty result
-			// makes the indexer return null and throws, and a non-numeric score makes int.Parse
-			// throw.
+			// stores nothing, and a non-numeric score makes int.Parse throw.
+			if (xml.GetElementsByTagName("player").Count == 0)
+				yield break;
 			var game_player = xml.GetElementsByTagName("player")[0].Attributes.GetNamedItem("username").Value;
 			var game_bestscore = int.Parse(xml.GetElementsByTagName("score")[0].Attributes.GetNamedItem("score").Value);
 			

@@ -130,7 +130,7 @@ public class PlayerCar_Script : MonoBehaviour {
 		car = false;
 		carMAngrSrpt.SetActive(true);
 		OverTakeScore=0;
-		ferrari = GameObject.Find("GrayCarry").transform;
+		ferrari = GameObject.Find(GameControl.PlayerCar).transform;
 		BrakePressed = false;
 
 		NosBoostTm = transform.Find("NosBoost");
@@ -231,18 +231,21 @@ public class PlayerCar_Script : MonoBehaviour {
 	
 	
 	public virtual void Update () {
-		carMAngrSrpt.SetActive(true);
+		// The traffic stays off once the car has crashed.
+		carMAngrSrpt.SetActive(!GameControl.isCrashed);
 
-		if (ferrari.rotation.y < 180)
-			ferrari.rotation = Quaternion.Euler(ferrari.rotation.x, 360 - ferrari.rotation.y, ferrari.rotation.z);
+		// A yaw beyond 23 degrees either way is eased back by 5 degrees a frame.
+		float yaw = ferrari.rotation.eulerAngles.y;
+		if (yaw > 180)
+			yaw = yaw - 360;
 
-		if (ferrari.rotation.y >= -23)
+		if (yaw < -23)
 		{
-				ferrari.rotation = Quaternion.Euler(ferrari.rotation.x, ferrari.rotation.y + 5, ferrari.rotation.z);
+				ferrari.rotation = Quaternion.Euler(ferrari.rotation.eulerAngles.x, yaw + 5, ferrari.rotation.eulerAngles.z);
 		}
-		else if (ferrari.rotation.y <= 23)
+		else if (yaw > 23)
 		{
-				ferrari.rotation = Quaternion.Euler(ferrari.rotation.x, ferrari.rotation.y - 5, ferrari.rotation.z);
+				ferrari.rotation = Quaternion.Euler(ferrari.rotation.eulerAngles.x, yaw - 5, ferrari.rotation.eulerAngles.z);
 		}
 
 		BrakePressed = false;
@@ -254,7 +257,8 @@ public class PlayerCar_Script : MonoBehaviour {
 			{
 				// Touches use a bottom-left origin and BrakeRect uses top-left GUI coordinates, so
 				// y is flipped. Braking skips the throttle block below, so steering and track
-				// recycling run here instead, once per touch inside the rect.
+				// recycling run here instead, once per touch inside the rect. The brake sound
+				// plays once, when the touch begins.
 				var tPos = new Vector2(touch.position.x, Screen.height - touch.position.y);
 				if (BrakeRect.Contains(tPos))
 				{
@@ -263,7 +267,8 @@ public class PlayerCar_Script : MonoBehaviour {
 					SteerCar();
 					SetTracks();
 					Debug.Log("break");
-					audio.PlayOneShot(MyBrakeSonud);
+					if (touch.phase == TouchPhase.Began)
+						audio.PlayOneShot(MyBrakeSonud);
 					BrakePressed = true;
 					
 					
@@ -611,8 +616,8 @@ public class PlayerCar_Script : MonoBehaviour {
 			
 			// Steering shrinks as speed rises: at speed 100, a difference of 0.05 gives 0.5
 			// degrees. At speed 0, 1f/0 is infinity, so any non-zero input clamps to full
-			// 10-degree lock.
-			float newAngle = 1000 * (1f/CurrentSpeed) * Difference;
+			// 10-degree lock, and a zero difference steers straight.
+			float newAngle = Difference == 0 ? 0 : 1000 * (1f/CurrentSpeed) * Difference;
 			if(newAngle > 10)
 				newAngle = 10;
 			

@@ -17,25 +17,27 @@ public class TrafficManager : MonoBehaviour {
 	public float[] xAxisLanes;
 
 	private float LastNotedTime;
+	private float SpawnTimeSpan;
 	public GameObject[] cars;
 	
 	public virtual void Start () {
 		LevelStartTime = Time.time;
 		LastNotedTime = Time.time;
+		SpawnTimeSpan = Random.Range(MinTimeSpan, MaxTimeSpan);
 		Time.timeScale = 1.0f;
 	}
 	
 	// Update is called once per frame
 	public virtual void Update () {
-		// Difficulty rises every levelTimeSpan minutes. Each frame redraws the spawn interval as 2
-		// to 14 seconds divided by the level, so level 3 gives 0.67 to 4.67.
+		// Difficulty rises every levelTimeSpan minutes. Each spawn draws the next interval as 2 to
+		// 14 seconds, divided by the level, so level 3 gives 0.67 to 4.67.
 		if((Time.time - LevelStartTime) >= (levelTimeSpan * 60.0f))
 		{
 			defficultyLevel++;
 			LevelStartTime = Time.time;
 		}
 		if((Time.time - LastNotedTime) >= 
-		    Random.Range(MinTimeSpan, MaxTimeSpan) /
+		    SpawnTimeSpan /
 		    defficultyLevel)
 		{
 			float xValue = xAxisLanes[Random.Range(0, xAxisLanes.Length)];
@@ -45,6 +47,7 @@ public class TrafficManager : MonoBehaviour {
 			int indexOfObject = Random.Range(0, cars.Length);
 			GameObject go = (GameObject)Instantiate(cars[indexOfObject], spawnPosition, Quaternion.identity);
 			LastNotedTime = Time.time;
+			SpawnTimeSpan = Random.Range(MinTimeSpan, MaxTimeSpan);
 		}
 	}
 }

@@ -47,5 +47,6 @@ namespace GoogleMobileAds.Api
 
         public void Show() { visible = true; Debug.Log("Banner shown"); }
         public void Hide() { visible = false; Debug.Log("Banner hidden"); }
+        public void Destroy() { visible = false; Debug.Log("Banner destroyed"); }
     }
 }

@@ -155,6 +155,7 @@ namespace UnityEngine
             }
             foreach (GameObject o in go.Tree().ToList())
             {
+                o.components.OfType<MonoBehaviour>().Where(b => b.awoken).ToList().ForEach(b => Call(b, "OnDestroy"));
                 o.destroyed = true;
                 o.components.ForEach(c => c.destroyed = true);
                 objects.Remove(o);

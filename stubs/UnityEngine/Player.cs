@@ -29,7 +29,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), lastFrame = new HashSet<KeyCode>();
         static readonly List<Touch> touchList = new List<Touch>();
         static float horizontal;
         public static Vector3 acceleration { get; private set; }
@@ -37,6 +37,7 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return lastFrame.Contains(key) && !keys.Contains(key); }
         public static float GetAxis(string axisName) { return axisName == "Horizontal" ? horizontal : 0; }
 
         // Host-only setters. A key and a touch last one frame; the axis and the tilt stay until changed.
@@ -45,7 +46,7 @@ namespace UnityEngine
         public static void SetAxis(float value) { horizontal = value; }
         public static void SetAcceleration(Vector3 value) { acceleration = value; }
 
-        internal static void Clear() { keys.Clear(); touchList.Clear(); }
+        internal static void Clear() { lastFrame.Clear(); lastFrame.UnionWith(keys); keys.Clear(); touchList.Clear(); }
     }
 
     public static class Application
