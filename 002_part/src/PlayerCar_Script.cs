@@ -235,17 +235,18 @@ public class PlayerCar_Script : MonoBehaviour {
 		carMAngrSrpt.SetActive(!GameControl.isCrashed);
 
 		// A yaw beyond 23 degrees either way is eased back by 5 degrees a frame.
-		float yaw = ferrari.rotation.eulerAngles.y;
+		Vector3 angles = ferrari.rotation.eulerAngles;
+		float yaw = angles.y;
 		if (yaw > 180)
 			yaw = yaw - 360;
 
 		if (yaw < -23)
 		{
-				ferrari.rotation = Quaternion.Euler(ferrari.rotation.eulerAngles.x, yaw + 5, ferrari.rotation.eulerAngles.z);
+				ferrari.rotation = Quaternion.Euler(angles.x, yaw + 5, angles.z);
 		}
 		else if (yaw > 23)
 		{
-				ferrari.rotation = Quaternion.Euler(ferrari.rotation.eulerAngles.x, yaw - 5, ferrari.rotation.eulerAngles.z);
+				ferrari.rotation = Quaternion.Euler(angles.x, yaw - 5, angles.z);
 		}
 
 		BrakePressed = false;
