@@ -52,12 +52,6 @@ public class Car : MonoBehaviour
             rigidbody.centerOfMass = new Vector3(x, y, z);
         }
 
-        // These ground and axis distances are computed but not used further in the shown code.
-        WheelCollider wheel = FL_Wheel.GetComponent<WheelCollider>();
-        Vector3 offset = rigidbody.centerOfMass - transform.InverseTransformPoint(wheel.transform.position);
-        float distanceToGround = Mathf.Abs((offset.y + wheel.radius + wheel.suspensionDistance / 2f) * transform.localScale.y);
-        float longAxisDistToCenter = Mathf.Abs(offset.x * transform.localScale.x);
-
         // With tilt on the steer buttons are hidden; hidden GUITextures still answer HitTest, so
         // the steer touches below check that they are shown.
         if(Options.tilt)

@@ -525,8 +525,7 @@ public class GameGUI : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Creates the instance with new when none is set; nothing shown here assigns instance
-	/// otherwise.
+	/// Creates the instance with new when none is set; nothing else assigns instance.
 	/// </summary>
 	public static GameGUI GetInstance(){
 		if (instance== null) instance = new GameGUI();

@@ -60,7 +60,7 @@ private BannerView bannerView;
     }
     
     /// <summary>
-    /// Never called in the shown code; the banner stays shown for the life of this object, which
+    /// Never called; the banner stays shown for the life of this object, which
     /// destroys it.
     /// </summary>
     private void HideBanner()
