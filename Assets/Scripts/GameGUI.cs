@@ -152,13 +152,10 @@ public class GameGUI : MonoBehaviour {
 		BoostBarGreenTex = Resources.Load("BarGreen") as Texture2D;
 		
 		mainCamera = GameObject.Find("Camera");
-		cameraScript = (CameraSmoothFollow)mainCamera.transform.GetComponent("CameraSmoothFollow");
+		cameraScript = mainCamera.GetComponent<CameraSmoothFollow>();
 		
 		DialogsBgRect = new LTRect(0f,0f,w,h);
 		PauseDlgRect = new LTRect(w,0,0.98f*h,h);
-		
-		int dialogWidth = (int)DialogsBgRect.rect.width;
-		int dialogHeight = (int)DialogsBgRect.rect.height;
 		
 		GOBigFrameRect = new LTRect(0.1f*h,-h,0.99f*h,h);
 		GOSmallFrameRect = new LTRect(w,0.2f*h,0.67f*h,0.6f*h);
@@ -290,14 +287,6 @@ public class GameGUI : MonoBehaviour {
 		}
 		
 		var overtakeScore = string.Empty + PlayerCar_Script.OverTakeScore;
-		var coinScore = string.Empty + GameControl.coins;
-		
-		var overallScore = string.Empty + currentScore;
-		// The displayed top score is the larger of stored best and current score; for example best
-		// 300 and current 450 shows 450.
-		var overallTopScore = string.Empty + (bestScore <= currentScore ? currentScore : bestScore);
-		
-		var playerBestScore = string.Empty + PlayerPrefs.GetInt(GameControl.GAME_BESTSCORE_KEY);
 
 		GUI.DrawTexture(new Rect(Screen.width*0.05f, 0*Screen.height, 0.9f * Screen.width, 0.85f * Screen.height), MyGameOver);
 
@@ -378,9 +367,6 @@ public class GameGUI : MonoBehaviour {
 		}
 		
 		GUI.DrawTexture(DialogsBgRect.rect,PauseBgTex);		
-		
-		var dialogWidth = (int)DialogsBgRect.rect.width;
-		var dialogHeight = (int)DialogsBgRect.rect.height;
 		
 		if(GUI.Button(new Rect(0.53f*Screen.width,0.4f*Screen.height,0.2f*Screen.width,0.2f*Screen.height),"", ResumeBtnStyle))
 		{
@@ -471,7 +457,7 @@ public class GameGUI : MonoBehaviour {
 		GUI.DrawTexture(new Rect(w-0.29f*w,0,0.29f*w,0.08f*w),HudBg2);
 
 		var scold = string.Empty + PlayerCar_Script.OverTakeScore;
-		GUI.Label(new Rect(0.81f*w , 0.0150f*h , 0.16f*w, 0.1f*h),string.Empty+scold,MainGUI);
+		GUI.Label(new Rect(0.81f*w , 0.0150f*h , 0.16f*w, 0.1f*h),scold,MainGUI);
 		
 		// The pause button pauses audio and re-arms StartAnimation so ShowPauseDialog plays its
 		// slide-in on the next OnGUI.
@@ -675,8 +661,6 @@ public class GameGUI : MonoBehaviour {
 	}
 	
 	public bool CheckInternet(){
-		return (Network.player.ipAddress.ToString() == "0.0.0.0") ? false : true;
+		return Network.player.ipAddress != "0.0.0.0";
 	}
-
-	public void Main () {}
 }

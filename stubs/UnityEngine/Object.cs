@@ -80,7 +80,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c)); }
-        public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
 
         public static GameObject Find(string name)
         {
@@ -121,7 +120,6 @@ namespace UnityEngine
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public bool active { get { return gameObject.active; } set { gameObject.active = value; } }
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(string type) { return gameObject.GetComponent(type); }
     }
 
     public class Behaviour : Component

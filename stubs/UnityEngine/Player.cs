@@ -141,7 +141,7 @@ namespace UnityEngine
 
     public class WheelCollider : Collider
     {
-        public float radius = 0.5f, suspensionDistance = 0.1f, rpm, steerAngle, motorTorque, brakeTorque;
+        public float radius = 0.5f, rpm, steerAngle, motorTorque, brakeTorque;
     }
 
     public struct ContactPoint
