@@ -65,7 +65,7 @@ public class GameGUI : MonoBehaviour {
 	[NonSerialized]
 	public static bool overgame;
 
-	private GameObject find;
+	private GameObject hummer;
 	public int BoostBarCount;
 	public float t;
 	public float ww;
@@ -165,14 +165,14 @@ public class GameGUI : MonoBehaviour {
 
 	public void Update (){
 		
-		find = GameObject.Find("Hummer(Clone)");
-		print (find);
+		hummer = GameObject.Find("Hummer(Clone)");
+		print (hummer);
 		myTimer -= Time.deltaTime;
 		
-		// This runs every frame while isCrashed stays true, so a new BikeCrashed coroutine starts
+		// This runs every frame while isCrashed stays true, so a new CarCrashed coroutine starts
 		// each frame; each one sets the same state and pauses audio after a second.
 		if(GameControl.isCrashed)
-			StartCoroutine(BikeCrashed());
+			StartCoroutine(CarCrashed());
 
 		// Speed is the rigidbody velocity magnitude truncated to an int; it drives both the boost
 		// clamp below and the needle angle in ShowHUD.
@@ -207,7 +207,7 @@ public class GameGUI : MonoBehaviour {
 		
 	}
 	
-	public IEnumerator BikeCrashed(){
+	public IEnumerator CarCrashed(){
 		GameState = GameStates.OVER;
 		overgame = true;
 		
@@ -227,9 +227,9 @@ public class GameGUI : MonoBehaviour {
 		// and OVER branches, so it is visible only while one of those dialogs is drawn.
 		AdsManager.HideBanner();
 		
-		var chng = GUI.color;
-		chng.a = 1f;
-		GUI.color = chng;
+		var color = GUI.color;
+		color.a = 1f;
+		GUI.color = color;
 		
 		switch(GameState){
 			
@@ -350,8 +350,8 @@ public class GameGUI : MonoBehaviour {
 		else if (PlayerCar_Script.OverTakeScore >= 400 && PlayerCar_Script.OverTakeScore < 800)
 			GUI.Label(new Rect(0.2f * BtnWidth , 0.17f * BtnHeight, 0.35f * BtnWidth, 0.1f * BtnHeight), "30 Km" , MainGUI);
 		
-		string style = string.Empty + best_score ;
-		GUI.Label(new Rect(0.001f * BtnWidth, 0.44f * BtnHeight, 0.35f * BtnWidth, 0.1f * BtnHeight), style, MainGUI);
+		string bestScoreText = string.Empty + best_score ;
+		GUI.Label(new Rect(0.001f * BtnWidth, 0.44f * BtnHeight, 0.35f * BtnWidth, 0.1f * BtnHeight), bestScoreText, MainGUI);
 		
 		GUI.EndGroup();
 	}
@@ -456,8 +456,8 @@ public class GameGUI : MonoBehaviour {
 		GUI.Label(new Rect(0.04f*w ,0.0150f*h,0.19f*w,0.1f*h), string.Empty + best_score ,MainGUI);
 		GUI.DrawTexture(new Rect(w-0.29f*w,0,0.29f*w,0.08f*w),HudBg2);
 
-		var scold = string.Empty + PlayerCar_Script.OverTakeScore;
-		GUI.Label(new Rect(0.81f*w , 0.0150f*h , 0.16f*w, 0.1f*h),scold,MainGUI);
+		var overtakeScore = string.Empty + PlayerCar_Script.OverTakeScore;
+		GUI.Label(new Rect(0.81f*w , 0.0150f*h , 0.16f*w, 0.1f*h),overtakeScore,MainGUI);
 		
 		// The pause button pauses audio and re-arms StartAnimation so ShowPauseDialog plays its
 		// slide-in on the next OnGUI.
@@ -493,12 +493,12 @@ public class GameGUI : MonoBehaviour {
 		GUI.DrawTexture (speedMeterRect, SpeedOMeter);
 		
 		Rect needleRect = new Rect(94, 25, 12, 80);
-		Vector2 needPivot = new Vector2(99.5f, 99.5f);
+		Vector2 needlePivot = new Vector2(99.5f, 99.5f);
 		// The needle angle is speed * 0.78 - 140 degrees about the dial centre; for example speed
 		// 0 gives -140 and speed 180 gives 0.4. The rotation changes GUI.matrix before it is saved
 		// below, so savedMatrix already holds the rotation, and the group's end is what limits its
 		// scope.
-		GUIUtility.RotateAroundPivot((currentSpeed * 0.78f) - 140, needPivot);
+		GUIUtility.RotateAroundPivot((currentSpeed * 0.78f) - 140, needlePivot);
 		
 		
 		Matrix4x4 savedMatrix = GUI.matrix;
