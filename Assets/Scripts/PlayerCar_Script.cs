@@ -76,9 +76,9 @@ public class PlayerCar_Script : MonoBehaviour {
 	private bool NosTimeNoted = false;
 	private float CenterOfMassValue;
 	private int steerSensitivity = 2;
-	private float AccelerometerUpdateInterval = 1.0f / 60.0f;
-	private float LowPassKernelWidthInSeconds = 5;
-	private float LowPassFilterFactor = (1.0f / 60.0f) / 5;
+	private const float AccelerometerUpdateInterval = 1.0f / 60.0f;
+	private const float LowPassKernelWidthInSeconds = 5;
+	private float LowPassFilterFactor = AccelerometerUpdateInterval / LowPassKernelWidthInSeconds;
 	private Vector3 lowPassValue = Vector3.zero;
 	private Rect BrakeRect;
 	private bool BrakePressed= false;
@@ -162,8 +162,6 @@ public class PlayerCar_Script : MonoBehaviour {
 		startPosition = (int)transform.position.z;
 		startPosForCoins = (int)transform.position.z;
 		startPosForNOS = (int)transform.position.z;
-
-		GameObject section = GameObject.Find("TrackDesert");
 
 		GameControl.isCrashed = false;
 
@@ -290,7 +288,7 @@ public class PlayerCar_Script : MonoBehaviour {
 			
 			//Car throttle
 			
-			float v = (1f);
+			float v = 1f;
 			FrontRightWheel.brakeTorque = 0;
 			FrontLeftWheel.brakeTorque = 0;
 
@@ -419,10 +417,6 @@ public class PlayerCar_Script : MonoBehaviour {
 					NosCollectionTime = Time.time;
 					NosTimeNoted = true;
 				}
-
-				float timer = Time.time - NosCollectionTime;
-				timer = Mathf.Round(timer * 10) / 10;
-				
 				
 				if(Time.time - NosCollectionTime < 2)
 				{
@@ -441,10 +435,9 @@ public class PlayerCar_Script : MonoBehaviour {
 		}
 	
 		// Zero the roll every frame so the car stays upright.
-		int restraightenValue = 0;
 		Quaternion rotation = transform.localRotation;
 		Vector3 euler = rotation.eulerAngles;
-		euler.z = restraightenValue;
+		euler.z = 0;
 		rotation.eulerAngles = euler;
 		transform.localRotation = rotation;
 	}
