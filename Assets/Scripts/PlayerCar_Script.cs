@@ -69,7 +69,7 @@ public class PlayerCar_Script : MonoBehaviour {
 
 	private float bridgePos;
 
-	private Transform NitoBoostTm;
+	private Transform NitroBoostTm;
 	private Transform NosBoostTm;
 
 	private float NosCollectionTime;
@@ -190,7 +190,7 @@ public class PlayerCar_Script : MonoBehaviour {
 		Car2InstanceScripts = new Car2AIScript[numOfObjects];
 		TruckInstanceScripts = new TruckAIScript[numOfObjects];
 
-		NitoBoostTm = GameObject.Find("Nitro").transform;
+		NitroBoostTm = GameObject.Find("Nitro").transform;
 
 		// The height scales with screen width. On a 1280x720 screen the rect starts at 128,144 and
 		// is 896x512.
@@ -477,7 +477,7 @@ public class PlayerCar_Script : MonoBehaviour {
 				}
 					carMAngrSrpt.SetActive(false);
 					Destroy(gameObject,3);
-					crashBike();
+					crashCar();
 					GameControl.isCrashed = true;
 			}
 		}
@@ -490,7 +490,7 @@ public class PlayerCar_Script : MonoBehaviour {
 			OverTakeScore +=10;
 	}
 	
-	public virtual void crashBike()
+	public virtual void crashCar()
 	{
 		audio.clip = au_crashSound;
 		audio.PlayOneShot(au_crashSound);
@@ -551,20 +551,20 @@ public class PlayerCar_Script : MonoBehaviour {
 	public virtual void placeCoins(Vector3 Position)
 	{
 		// The offset is 300 to 399 units ahead, in one of three lane x positions.
-		int XDelay = Random.Range(300, 400);
+		int zOffset = Random.Range(300, 400);
 
-		int Random3 = Random.Range(1, 4);
+		int lane = Random.Range(1, 4);
 		
-		switch(Random3)
+		switch(lane)
 		{
 		case 1:
-			CoinsPyramid.position = new Vector3(-42.75893f, coinsYPos, Position.z + XDelay);
+			CoinsPyramid.position = new Vector3(-42.75893f, coinsYPos, Position.z + zOffset);
 			break;
 		case 2:
-			CoinsPyramid.position = new Vector3(-57.45959f, coinsYPos, Position.z + XDelay);
+			CoinsPyramid.position = new Vector3(-57.45959f, coinsYPos, Position.z + zOffset);
 			break;
 		case 3:
-			CoinsPyramid.position = new Vector3(-72.72135f, coinsYPos, Position.z + XDelay);
+			CoinsPyramid.position = new Vector3(-72.72135f, coinsYPos, Position.z + zOffset);
 			break;
 		}
 	}
@@ -573,19 +573,19 @@ public class PlayerCar_Script : MonoBehaviour {
 	{
 		// Random.Range with ints excludes the maximum, giving an offset of 400 to 449 and a lane
 		// of 1 to 3.
-		int XDelay = Random.Range(400, 450);
-		int Random3 = Random.Range(1, 4);
+		int zOffset = Random.Range(400, 450);
+		int lane = Random.Range(1, 4);
 
-		switch(Random3)
+		switch(lane)
 		{
 		case 1:
-			NitoBoostTm.position = new Vector3(-42.75893f, coinsYPos, Position.z + XDelay);
+			NitroBoostTm.position = new Vector3(-42.75893f, coinsYPos, Position.z + zOffset);
 			break;
 		case 2:
-			NitoBoostTm.position = new Vector3(-57.45959f, coinsYPos, Position.z + XDelay);
+			NitroBoostTm.position = new Vector3(-57.45959f, coinsYPos, Position.z + zOffset);
 			break;
 		case 3:
-			NitoBoostTm.position = new Vector3(-72.72135f, coinsYPos, Position.z + XDelay);
+			NitroBoostTm.position = new Vector3(-72.72135f, coinsYPos, Position.z + zOffset);
 			break;
 		}
 
