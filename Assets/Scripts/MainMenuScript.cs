@@ -151,7 +151,7 @@ public class MainMenuScript :  MonoBehaviour {
 					 
 		    // Help uses Screen.width and Screen.height directly, unlike the rects built from w and
 		    // h.
-		    GUI.DrawTexture(new Rect(0,0,Screen.width*1,Screen.height*1), HelpTexture);	
+		    GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height), HelpTexture);	
 			GUI.DrawTexture(new Rect(0.4f*Screen.width,Screen.height*0.87f,Screen.width*0.15f,Screen.width*0.08f), OkButtonTexture);
 			if(GUI.Button (new Rect(0.4f*Screen.width,Screen.height*0.87f,Screen.width*0.15f,Screen.width*0.08f),"",OkButtonStyle))
 				{help = false;}
@@ -173,16 +173,12 @@ public class MainMenuScript :  MonoBehaviour {
 	
 	public void MapMenu () {
         GUI.DrawTexture(TileRect.rect, TitleTex);
-        float width;
-        float t;
        	// Forces GUI alpha to 1 so the menu draws fully opaque whatever GUI.color was left at.
-       	float o=1;
 		Color col = GUI.color;
-		t=col.a=o;
-		Color c1;
-		GUI.color = c1 = col;
+		col.a = 1;
+		GUI.color = col;
         GUI.BeginGroup(LevelButton.rect);
-        width = LevelButton.rect.width;
+        float width = LevelButton.rect.width;
         float height = LevelButton.rect.height;
 
 		// Offsets are relative to the LevelButton group; slots are 0.15 of its height tall with
