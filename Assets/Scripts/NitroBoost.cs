@@ -4,14 +4,9 @@ using System.Collections;
 public class NitroBoost :  MonoBehaviour{
 	
 	private Transform target;
-	private int gap;
+	private int gap = 5;
 	public static bool Collected;
 	public static bool anim;
-	
-	public NitroBoost()
-	{
-		gap = 5;
-	}
 	
 	// Use this for initialization
     public void Start() {
@@ -20,7 +15,7 @@ public class NitroBoost :  MonoBehaviour{
 	
 	public static void  Reset (){
 		anim = false;
-		NitroBoost.Collected = false;
+		Collected = false;
 	}
 		
 	// Update is called once per frame
