@@ -45,7 +45,7 @@ public class TrafficManager : MonoBehaviour {
 			// Cars spawn at the camera's far clip distance ahead.
 			Vector3 spawnPosition = new Vector3(xValue, yValue, Player.position.z + mainCamera.farClipPlane);
 			int indexOfObject = Random.Range(0, cars.Length);
-			GameObject go = (GameObject)Instantiate(cars[indexOfObject], spawnPosition, Quaternion.identity);
+			Instantiate(cars[indexOfObject], spawnPosition, Quaternion.identity);
 			LastNotedTime = Time.time;
 			SpawnTimeSpan = Random.Range(MinTimeSpan, MaxTimeSpan);
 		}
