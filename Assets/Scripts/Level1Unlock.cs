@@ -5,8 +5,6 @@ using UnityEngine;
 /// </summary>
 public class Level1Unlock : MonoBehaviour {
 
-    // Use this for initialization  
-    public Level1Unlock() { }
     void OnTriggerEnter(Collider box)
     {
         if (box.gameObject.name == "L200-FBX")
@@ -16,6 +14,7 @@ public class Level1Unlock : MonoBehaviour {
             PlayerPrefs.SetInt("SavedLevel1", 1);
         }
     }
+	// Use this for initialization
 	void Start ()
     {
 	

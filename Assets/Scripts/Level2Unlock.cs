@@ -5,8 +5,6 @@ using UnityEngine;
 /// </summary>
 public class Level2Unlock : MonoBehaviour {
 
-    // Use this for initialization  
-    public Level2Unlock() { }
     void OnTriggerEnter(Collider box)
     {
         if (box.gameObject.name == "L200-FBX")
@@ -16,6 +14,7 @@ public class Level2Unlock : MonoBehaviour {
             PlayerPrefs.SetInt("SavedLevel2", 2);
         }
     }
+	// Use this for initialization
 	void Start ()
     {
 	

@@ -5,8 +5,6 @@ using UnityEngine;
 /// </summary>
 public class Level3Unlock : MonoBehaviour {
 
-    // Use this for initialization  
-    public Level3Unlock() { }
     void OnTriggerEnter(Collider box)
     {
         if (box.gameObject.name == "L200-FBX")
@@ -16,6 +14,7 @@ public class Level3Unlock : MonoBehaviour {
             PlayerPrefs.SetInt("SavedLevel3", 3);
         }
     }
+	// Use this for initialization
 	void Start ()
     {
 	

@@ -5,8 +5,6 @@ using UnityEngine;
 /// </summary>
 public class Level4Unlock : MonoBehaviour {
 
-    // Use this for initialization  
-    public Level4Unlock() { }
     void OnTriggerEnter(Collider box)
     {
         if (box.gameObject.name == "L200-FBX")
@@ -16,6 +14,7 @@ public class Level4Unlock : MonoBehaviour {
             PlayerPrefs.SetInt("SavedLevel4", 4);
         }
     }
+	// Use this for initialization
 	void Start ()
     {
 	
