@@ -59,7 +59,7 @@ public class Car : MonoBehaviour
             Left_Steer.enabled = false;
             Right_Steer.enabled = false;
         }
-        else if(!Options.tilt)
+        else
         {
             Left_Steer.enabled = true;
             Right_Steer.enabled = true;
@@ -88,7 +88,7 @@ public class Car : MonoBehaviour
         float SpeedFactor = rigidbody.velocity.magnitude / HighestSpeed;
         // Steer limit shrinks from 10 to 1 degree as speed nears HighestSpeed; velocity is in m/s,
         // so SpeedFactor reaches 1 only at 150 m/s.
-        float MaxSteerAngle = Mathf.Lerp(lowspeedSteer, highspeedSteer, SpeedFactor); ;
+        float MaxSteerAngle = Mathf.Lerp(lowspeedSteer, highspeedSteer, SpeedFactor);
         MaxSteerAngle *= Input.GetAxis("Horizontal");
 
         if (Options.tilt)
@@ -140,9 +140,9 @@ public class Car : MonoBehaviour
                 }
 
                 // At 150 km/h or more the rear wheels get no more drive.
-                if (CurrentSpeed >= 150)
+                if (CurrentSpeed >= HighestSpeed)
                 {
-                    CurrentSpeed = 150;
+                    CurrentSpeed = HighestSpeed;
                     RL_Wheel.motorTorque = 0;
                     RR_Wheel.motorTorque = 0;
                 }
@@ -209,8 +209,8 @@ public class Car : MonoBehaviour
             // the shown button is held.
             if (touch.phase == TouchPhase.Stationary && Left_Steer.enabled && Left_Steer.HitTest(touch.position))
             {
-                FL_Wheel.steerAngle = -30;
-                FR_Wheel.steerAngle = -30;
+                FL_Wheel.steerAngle = -maxSteer;
+                FR_Wheel.steerAngle = -maxSteer;
             }
             else if (touch.phase == TouchPhase.Ended && Left_Steer.enabled && Left_Steer.HitTest(touch.position))
             {
@@ -221,8 +221,8 @@ public class Car : MonoBehaviour
 
             if (touch.phase == TouchPhase.Stationary && Right_Steer.enabled && Right_Steer.HitTest(touch.position))
             {
-                FL_Wheel.steerAngle = 30;
-                FR_Wheel.steerAngle = 30;
+                FL_Wheel.steerAngle = maxSteer;
+                FR_Wheel.steerAngle = maxSteer;
             }
             else if (touch.phase == TouchPhase.Ended && Right_Steer.enabled && Right_Steer.HitTest(touch.position))
             {
