@@ -64,11 +64,11 @@ public class Menu : MonoBehaviour
         // Checked every frame so that a toggle in OnGUI takes effect on the next Update.
         if (PlayerPrefs.GetString("SoundOn") == "True")//being used for sound On and Off, done by using this if statement
         {
-            AudioListenerObj.gameObject.SetActive(true);
+            AudioListenerObj.SetActive(true);
         }
         if (PlayerPrefs.GetString("SoundOn") == "False")
         {
-            AudioListenerObj.gameObject.SetActive(false);
+            AudioListenerObj.SetActive(false);
         }
 	}
 
