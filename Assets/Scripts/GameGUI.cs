@@ -293,8 +293,8 @@ public class GameGUI : MonoBehaviour {
 
 		GUI.BeginGroup(GOBigFrameRect.rect);
 
-		var BtnWidth = (int)GOBigFrameRect.rect.width;
-		var BtnHeight = (int)GOBigFrameRect.rect.height;
+		var bigFrameWidth = (int)GOBigFrameRect.rect.width;
+		var bigFrameHeight = (int)GOBigFrameRect.rect.height;
 
 		GUI.DrawTexture(new Rect(0.15f*Screen.width, 0.3f*Screen.height, 0.2f * Screen.width, 0.08f*Screen.height), CoinsCollectedTex);
 		MainGUI.fontSize = GameControl.GetFontSize(25);
@@ -303,7 +303,7 @@ public class GameGUI : MonoBehaviour {
 		
 		// Coins are saved before ResetGameData so the run's GameControl.coins is added to the
 		// stored total before being cleared.
-		if (GUI.Button(new Rect(0.45f*BtnWidth,0.7f*BtnHeight,0.25f*BtnWidth,0.09f*BtnHeight),"",GORestartBtnStyle)) {
+		if (GUI.Button(new Rect(0.45f*bigFrameWidth,0.7f*bigFrameHeight,0.25f*bigFrameWidth,0.09f*bigFrameHeight),"",GORestartBtnStyle)) {
 			overgame = false;
 			Time.timeScale = 1;
 			GameState = GameStates.LOADING;
@@ -312,7 +312,7 @@ public class GameGUI : MonoBehaviour {
 			Application.LoadLevel(2);
 		}
 		
-		if (GUI.Button(new Rect(0.71f*BtnWidth,0.7f*BtnHeight,0.25f*BtnWidth,0.09f*BtnHeight),"",GOMenuBtnStyle)) {
+		if (GUI.Button(new Rect(0.71f*bigFrameWidth,0.7f*bigFrameHeight,0.25f*bigFrameWidth,0.09f*bigFrameHeight),"",GOMenuBtnStyle)) {
 			if (!ShowAds) ShowAds = true;
 			GameState = GameStates.LOADING;
 			SaveCoins();
@@ -338,20 +338,20 @@ public class GameGUI : MonoBehaviour {
 		{
 			// These labels sit inside the small-frame group but are positioned with the big
 			// frame's width and height.
-			GUI.Label(new Rect(0.2f * BtnWidth , 0.17f * BtnHeight, 0.35f * BtnWidth, 0.1f * BtnHeight), "20 Km" , MainGUI);
+			GUI.Label(new Rect(0.2f * bigFrameWidth , 0.17f * bigFrameHeight, 0.35f * bigFrameWidth, 0.1f * bigFrameHeight), "20 Km" , MainGUI);
 			print("20 Km   at game over");
 		}
 		else if (PlayerCar_Script.OverTakeScore > 40 && PlayerCar_Script.OverTakeScore <= 100)
-			GUI.Label(new Rect(0.2f * BtnWidth , 0.17f * BtnHeight, 0.35f * BtnWidth, 0.1f * BtnHeight), "40 Km" , MainGUI);
+			GUI.Label(new Rect(0.2f * bigFrameWidth , 0.17f * bigFrameHeight, 0.35f * bigFrameWidth, 0.1f * bigFrameHeight), "40 Km" , MainGUI);
 		else if (PlayerCar_Script.OverTakeScore >= 100 && PlayerCar_Script.OverTakeScore <= 200)
-			GUI.Label(new Rect(0.2f * BtnWidth , 0.17f * BtnHeight, 0.35f * BtnWidth, 0.1f * BtnHeight), "80 Km" , MainGUI);
+			GUI.Label(new Rect(0.2f * bigFrameWidth , 0.17f * bigFrameHeight, 0.35f * bigFrameWidth, 0.1f * bigFrameHeight), "80 Km" , MainGUI);
 		else if (PlayerCar_Script.OverTakeScore >= 200 && PlayerCar_Script.OverTakeScore <= 400)
-			GUI.Label(new Rect(0.2f * BtnWidth , 0.17f * BtnHeight, 0.35f * BtnWidth, 0.1f * BtnHeight), "100 Km" , MainGUI);
+			GUI.Label(new Rect(0.2f * bigFrameWidth , 0.17f * bigFrameHeight, 0.35f * bigFrameWidth, 0.1f * bigFrameHeight), "100 Km" , MainGUI);
 		else if (PlayerCar_Script.OverTakeScore >= 400 && PlayerCar_Script.OverTakeScore < 800)
-			GUI.Label(new Rect(0.2f * BtnWidth , 0.17f * BtnHeight, 0.35f * BtnWidth, 0.1f * BtnHeight), "30 Km" , MainGUI);
+			GUI.Label(new Rect(0.2f * bigFrameWidth , 0.17f * bigFrameHeight, 0.35f * bigFrameWidth, 0.1f * bigFrameHeight), "30 Km" , MainGUI);
 		
 		string bestScoreText = string.Empty + best_score ;
-		GUI.Label(new Rect(0.001f * BtnWidth, 0.44f * BtnHeight, 0.35f * BtnWidth, 0.1f * BtnHeight), bestScoreText, MainGUI);
+		GUI.Label(new Rect(0.001f * bigFrameWidth, 0.44f * bigFrameHeight, 0.35f * bigFrameWidth, 0.1f * bigFrameHeight), bestScoreText, MainGUI);
 		
 		GUI.EndGroup();
 	}
